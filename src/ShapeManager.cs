@@ -48,8 +48,10 @@ public class ShapeManager : MonoBehaviour
         string typeString = type.ToString().ToLower();
 
         // The resource name is the lower-cased color and type joined by an underscore, e.g.
-        // Color.Red with Type.Circle loads "red_circle".
-        shapeGO.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(string.Format("{0}_{1}", colorString, typeString));
+        // Color.Red with Type.Circle loads "red_circle". The shape takes the same name, which the
+        // rounds match on.
+        shapeGO.name = string.Format("{0}_{1}", colorString, typeString);
+        shapeGO.GetComponent<SpriteRenderer>().sprite = Resources.Load<Sprite>(shapeGO.name);
 
         Vector3 sizeWithSprite = shapeGO.GetComponent<SpriteRenderer>().bounds.size;
         // The sprite's diagonal is used as a margin so any rotation stays on screen, e.g. a 3 by 4
