@@ -97,7 +97,7 @@ public class ColorTapManager : MonoBehaviour
             this.DeactivateColliderOnCurrentShapes();
             StartCoroutine(this.ShowGameOverCanvas());
         }
-        else
+        else if (CurrentState == State.Playing)
         {
             // Mise à jour du chrono
             this.CountDownTimer();

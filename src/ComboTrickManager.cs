@@ -77,7 +77,7 @@ public class ComboTrickManager : MonoBehaviour
             this.DeactivateColliderOnCurrentShapes();
             StartCoroutine(this.ShowGameOverCanvas());
         }
-        else
+        else if (CurrentState == State.Playing)
         {
             // After each reset to 8: 3 s lightening, 5 s darkening, then game over.
             if (Timer <= 0)

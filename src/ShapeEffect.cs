@@ -72,7 +72,7 @@ public class ShapeEffect : MonoBehaviour
         Anim.Play("SpawnSmooth");
 
         yield return new WaitForSeconds(clip.length);
-        CurrentState = State.Spawned;
+        if(CurrentState != State.Clicked) CurrentState = State.Spawned;
     }
 
     IEnumerator UnSpawnAnimation() {

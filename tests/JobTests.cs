@@ -60,7 +60,8 @@ public class JobTests : Play
     public void ColorTapTapOnTheColourScoresAndResetsTheTimer()
     {
         LoadColorTap();
-        Wait(1f);
+        // From 3 s the background darkens.
+        Wait(4f);
 
         var shape = Tap(IsColorTarget);
 
@@ -71,10 +72,13 @@ public class JobTests : Play
         Assert.False(shape.GetComponent<SpriteRenderer>().enabled);
         Wait(0.5f);
         Assert.DoesNotContain(shape, Shapes);
+        var background = GameObject.Find("GameBackgroundGradient").GetComponent<SpriteRenderer>();
+        Assert.Equal(1f, background.color.g);
         // Over 8 s from the start, yet the tap set the round's 8 s going again.
         Wait(7f);
         Assert.False(Shown("GameOverCanvas"));
-        Assert.True(GameObject.Find("GameBackgroundGradient").GetComponent<SpriteRenderer>().color.b < 1f);
+        Assert.True(background.color.b < 1f);
+        Assert.Equal(1f, background.color.g);
     }
 
     [Fact]
