@@ -23,7 +23,7 @@ public class AudioManager : MonoBehaviour
         else
         {
             audioGameObject = new GameObject("BestScoreSound");
-            audioSource = audioGameObject.AddComponent<AudioSource>() as AudioSource;
+            audioSource = audioGameObject.AddComponent<AudioSource>();
         }
         // The clip is loaded by name from a Resources folder on every call and replaces whatever
         // clip the source held.
@@ -42,7 +42,7 @@ public class AudioManager : MonoBehaviour
         else
         {
             audioGameObject = new GameObject("GameOverSound");
-            audioSource = audioGameObject.AddComponent<AudioSource>() as AudioSource;
+            audioSource = audioGameObject.AddComponent<AudioSource>();
         }
         audioSource.clip = Resources.Load<AudioClip>("gameover");
         audioSource.Play();
@@ -59,7 +59,7 @@ public class AudioManager : MonoBehaviour
         else
         {
             audioGameObject = new GameObject("ButtonSound");
-            audioSource = audioGameObject.AddComponent<AudioSource>() as AudioSource;
+            audioSource = audioGameObject.AddComponent<AudioSource>();
         }
         audioSource.clip = Resources.Load<AudioClip>("button");
         audioSource.Play();
