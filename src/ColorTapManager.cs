@@ -178,8 +178,7 @@ public class ColorTapManager : MonoBehaviour
         if (image.fillAmount == 0)
         {
             // Colours 0 to 4. The same colour can be drawn again.
-            int randomColor = Random.Range(0, 5);
-            CurrentColor = (ShapeManager.Color)randomColor;
+            CurrentColor = (ShapeManager.Color)Random.Range(0, 5);
             ColorTapIndicatorGO.GetComponent<ColorTapIndicator>().ResetTimer();
             ColorTapIndicatorGO.GetComponent<ColorTapIndicator>().ChangeColor(CurrentColor);
         }
@@ -193,8 +192,7 @@ public class ColorTapManager : MonoBehaviour
 
     private void InitIndicatorColor()
     {
-        int randomColor = Random.Range(0, 5);
-        CurrentColor = (ShapeManager.Color)randomColor;
+        CurrentColor = (ShapeManager.Color)Random.Range(0, 5);
         ColorTapIndicatorGO.GetComponent<ColorTapIndicator>().ChangeColor(CurrentColor);
     }
 

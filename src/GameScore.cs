@@ -17,7 +17,6 @@ public class GameScore : MonoBehaviour
     void UpdateScoreTextUI() {
         // Score can be set before Start runs, so the Text is fetched here if it is still missing.
         if(scoreTextUI == null) scoreTextUI = GetComponent<Text>();
-        string scoreString = String.Format("{0:0}", score);
-        scoreTextUI.text = scoreString;
+        scoreTextUI.text = String.Format("{0:0}", score);
     }
 }
