@@ -28,13 +28,13 @@ public class TimeManager : MonoBehaviour
         // seconds.
         if(CurrentColor.b > 0)
             BackgroundGO.GetComponent<SpriteRenderer>().color = new Color(CurrentColor.r, 
-                CurrentColor.g, CurrentColor.b -= Time.deltaTime/5);
+                CurrentColor.g, CurrentColor.b - Time.deltaTime/5);
     }
 
     public void LightenBackground() {
         Color CurrentColor = BackgroundGO.GetComponent<SpriteRenderer>().color;
         if(CurrentColor.b < 1)
             BackgroundGO.GetComponent<SpriteRenderer>().color = new Color(CurrentColor.r, 
-                CurrentColor.g, CurrentColor.b += Time.deltaTime/5);
+                CurrentColor.g, CurrentColor.b + Time.deltaTime/5);
     }
 }
