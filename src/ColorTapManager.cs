@@ -341,7 +341,7 @@ public class ColorTapManager : MonoBehaviour
             CircleCollider2D collider = CurrentShape.GetComponent<CircleCollider2D>();
             if (collider != null)
             {
-                CurrentShape.GetComponent<CircleCollider2D>().enabled = false;
+                collider.enabled = false;
             }
         }
     }

@@ -273,7 +273,7 @@ public class ComboTrickManager : MonoBehaviour
             CircleCollider2D collider = CurrentShape.GetComponent<CircleCollider2D>();
             if (collider != null)
             {
-                CurrentShape.GetComponent<CircleCollider2D>().enabled = false;
+                collider.enabled = false;
             }
         }
     }
