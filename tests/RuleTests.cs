@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The rules that the jobs rest on.
+// The rules that the gameplay rests on.
 public class RuleTests : Play
 {
     [Fact]

@@ -2,8 +2,8 @@ using UnityEngine;
 using UnityEngine.SceneManagement;
 using Xunit;
 
-// One test for each job of the game.
-public class JobTests : Play
+// One test for each thing the player does in the game.
+public class GameplayTests : Play
 {
     [Fact]
     public void MainMenuOpensWithTopBannerAndLogoSound()
